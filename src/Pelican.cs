@@ -1,0 +1,26 @@
+using UnityEngine;
+using UnityEngine.Events;
+public class Pelican : MonoBehaviour
+{
+    private Vector3 oldPos;
+    // Start is called before the first frame update
+    void Start()
+    {
+        oldPos = gameObject.transform.localEulerAngles;
+    }
+
+    /// <summary>
+    /// localRotation.z is a quaternion component, so 0.5 is about 60 degrees of tilt; past that the
+    /// last accepted angles are restored, keeping the pelican upright.
+    /// </summary>
+    private void FixedUpdate()
+    {
+        if (gameObject.transform.localRotation.z>0.5 || gameObject.transform.localRotation.z < -0.5)
+        {
+            gameObject.transform.localEulerAngles = oldPos;
+        }
+        else { 
+        oldPos = gameObject.transform.localEulerAngles;
+        }
+    }
+}
