@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.UI;
 using EduUtils.Visual;
 using UnityEngine.Events;
 using EduUtils.Events;

@@ -1,7 +1,5 @@
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using System;
-using TMPro;
 using EduUtils.Common;
 using EduUtils.GameUtil;
 using EduUtils.Visual;

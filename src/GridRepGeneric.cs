@@ -1,14 +1,10 @@
 using System;
 using UnityEngine;
 using EduUtils.Visual;
-using EduUtils.Input;
 using EduUtils.GameUtil;
 using EduUtils.Events;
 using EduUtils.Common;
 using EduUtils.Interface;
-using EduUtils.Visual.Vector;
-using EduUtils.Visual.Raycast;
-using EduUtils.GameUtil.Validation;
 
 /// <summary>
 /// Concrete closed type so Unity can serialize the generic array.

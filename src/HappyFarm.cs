@@ -1,8 +1,6 @@
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using System;
 using System.Collections.Generic;
-using TMPro;
 using EduUtils.Common;
 using EduUtils.GameUtil;
 using EduUtils.Visual;

@@ -4,7 +4,6 @@ using DG.Tweening;
 using EduUtils.Events;
 using EduUtils.Visual;
 using EduUtils.Sound;
-using EduUtils.Input;
 using EduUtils.GameUtil;
 
 /// <summary>

@@ -7,7 +7,6 @@ using EduUtils.Events;
 using EduUtils.Sound;
 using EduUtils.Visual;
 using EduUtils.Interface;
-using EduUtils.Util;
 
 /// <summary>
 /// Lane-switching runner: each tap moves the player to the other lane, a hit costs a life, and the

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using EduUtils.GameUtil;
 using DG.Tweening;
 using EduUtils.Events;

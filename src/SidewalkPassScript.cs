@@ -7,7 +7,6 @@ using EduUtils.Events;
 using EduUtils.GameUtil;
 using EduUtils.Sound;
 using EduUtils.Visual;
-using IxreTor.Json;
 using UnityEngine;
 using EduUtils.Interface;
 

@@ -4,7 +4,6 @@ using EduUtils.GameUtil;
 using EduUtils.Sound;
 using EduUtils.Visual;
 using UnityEngine;
-using UnityEngine.Serialization;
 using EduUtils.Interface;
 
 /// <summary>

@@ -5,7 +5,6 @@ using EduUtils.Events;
 using EduUtils.Interface;
 using EduUtils.Visual;
 using EduUtils.Sound;
-using UnityEngine.SceneManagement;
 
 public class StoreMainScript : MainGameScript
 {

@@ -1,0 +1,12 @@
+namespace EduUtils.Events
+{
+    public enum MouseEventType
+    {
+        DOWN,
+        MOUSE_DOWN = DOWN,
+        LeftClickUp,
+        CLICK,
+        ENTER,
+        EXIT
+    }
+}
