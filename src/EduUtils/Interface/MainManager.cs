@@ -16,7 +16,7 @@ namespace EduUtils.Interface
         /// <summary>
         /// The result of the game that ended last; null while none has ended.
         /// </summary>
-        public static GAME_RESULT? Result { get; set; }
+        public static GAME_RESULT? Result { get; private set; }
 
         internal static void GameOver(GAME_RESULT result)
         {
