@@ -26,9 +26,10 @@ public static class Commands
         if (words.Length == 0 || words[0].StartsWith("#"))
             return;
         GameObject target = words.Length > 1 ? GameObject.Find(words[1]) : null;
-        if (target == null && words.Length > 1 && words[0] != "key" && words[0] != "wait")
+        bool named = words[0] is "click" or "press" or "point" or "touch" or "move" or "send" || (words[0] == "tree" && words.Length > 1);
+        if (named && target == null)
         {
-            Host.Output.WriteLine("No active object " + words[1]);
+            Host.Output.WriteLine("No active object " + (words.Length > 1 ? words[1] : "named"));
             return;
         }
         switch (words[0])

@@ -14,6 +14,7 @@ public static partial class Scenes
         game.GoodFX = Clip("Good");
         game.BadFX = Clip("Bad");
         game.LifeHud = Lives();
+        game.CanClick = false;
         game.Animals = new ObjectSequence[kinds.Length];
         for (int i = 0; i < kinds.Length; i++)
         {
