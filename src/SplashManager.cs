@@ -70,9 +70,10 @@ public class SplashManager : MainGameScript
         else
         {
             StopSpawn();
-            // StopSpawn destroys the listed characters; the list is then cleared so none are left
-            // referenced.
+            // StopSpawn destroys the listed characters; the list and their looks are then cleared so
+            // none are left referenced and every look is free again.
             character.CharactersOnScene.Clear();
+            character.UsedIndexes.Clear();
             character.StopAllCoroutines();
             character.CanSpawn = false;
             RestoreInitConfiguration();
