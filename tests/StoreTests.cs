@@ -1,0 +1,46 @@
+using System;
+using System.Text.RegularExpressions;
+using UnityEngine;
+using Xunit;
+
+public class StoreTests
+{
+    static readonly string[] Garments = { "Shirt", "TShirt", "Coat", "Jacket", "Boots", "Shoes" };
+
+    static string Asked(string printed) => Regex.Match(printed, @"Ask for (\w+)").Groups[1].Value;
+
+    static string LookAlike(string garment) => Garments[Array.IndexOf(Garments, garment) ^ 1];
+
+    [Fact]
+    public void SendsTheRightOrWrongCharacterToTheAskedSlotAndWinsAfterThreeLevels()
+    {
+        Play play = new Play("Store", 1);
+        string printed = play.Do();
+        for (int round = 0; round < 3; round++)
+        {
+            string ask = Asked(printed);
+            Vector3 slot = GameObject.Find(ask).transform.position;
+            Transform walker = GameObject.Find("Level" + (round + 1) + (round == 0 ? "/WrongCharacter" : "/RightCharacter")).transform;
+            printed = play.Do("click " + (round == 0 ? LookAlike(ask) : ask), "wait 2.2");
+            Assert.Contains(round == 0 ? "BAD!" : "GOOD!", printed);
+            Assert.Equal(slot.x, walker.position.x, 3);
+        }
+        Assert.Contains("Game over: SUCCESS", printed);
+        Assert.NotNull(GameObject.Find("Lives/Life2"));
+        Assert.Null(GameObject.Find("Lives/Life3"));
+    }
+
+    [Fact]
+    public void ShowsTheAskedGarmentsLookAlike()
+    {
+        // Seed 1 asks Shirt (0, shown with 1), Jacket (3, with 2) and Shoes (5, with 4).
+        Play play = new Play("Store", 1);
+        string printed = play.Do();
+        for (int round = 0; round < 3; round++)
+        {
+            string ask = Asked(printed);
+            Assert.NotNull(GameObject.Find(LookAlike(ask)));
+            printed = play.Do("click " + ask, "wait 2.2");
+        }
+    }
+}
