@@ -210,8 +210,6 @@ namespace UnityEngine
             get => isEnabled;
             set => isEnabled = value;
         }
-
-        public bool isActiveAndEnabled => isEnabled && gameObject.activeInHierarchy;
     }
 
     public class Coroutine
