@@ -1,6 +1,7 @@
 using System;
 using System.Globalization;
 using System.Linq;
+using EduUtils.Interface;
 using UnityEngine;
 
 /// <summary>
@@ -9,12 +10,17 @@ using UnityEngine;
 /// </summary>
 public static class Commands
 {
-    /// <summary>Builds the game's scene with Random seeded and runs its first frame; false for an unknown game.</summary>
+    /// <summary>
+    /// Builds the game's scene with Random seeded and runs its first frame; false for an unknown game.
+    /// The game stops at its result, as Unity leaves its scene.
+    /// </summary>
     public static bool Start(string game, int seed)
     {
         if (!Scenes.Names.Contains(game))
             return false;
         Host.Reset(seed);
+        MainManager.Result = null;
+        Host.Ended = () => MainManager.Result != null;
         Scenes.Build(game);
         Host.Frame();
         return true;

@@ -19,6 +19,7 @@ public class StoreTests
         for (int round = 0; round < 3; round++)
         {
             string ask = Asked(printed);
+            Assert.NotNull(GameObject.Find(LookAlike(ask)));
             Vector3 slot = GameObject.Find(ask).transform.position;
             Transform walker = GameObject.Find("Level" + (round + 1) + (round == 0 ? "/WrongCharacter" : "/RightCharacter")).transform;
             printed = play.Do("click " + (round == 0 ? LookAlike(ask) : ask), "wait 2.2");
@@ -31,16 +32,13 @@ public class StoreTests
     }
 
     [Fact]
-    public void ShowsTheAskedGarmentsLookAlike()
+    public void ThreeWrongPicksEndTheGameOnceAndNothingRunsAfter()
     {
-        // Seed 1 asks Shirt (0, shown with 1), Jacket (3, with 2) and Shoes (5, with 4).
-        Play play = new Play("Store", 1);
+        Play play = new Play("Store", 4);
         string printed = play.Do();
         for (int round = 0; round < 3; round++)
-        {
-            string ask = Asked(printed);
-            Assert.NotNull(GameObject.Find(LookAlike(ask)));
-            printed = play.Do("click " + ask, "wait 2.2");
-        }
+            printed = play.Do("click " + LookAlike(Asked(printed)), "wait 3");
+        Assert.EndsWith("END GAME BAD!" + Environment.NewLine + "Game over: FAIL" + Environment.NewLine, play.All);
+        Assert.Equal("", play.Do("wait 5", "click ListenButton"));
     }
 }

@@ -14,12 +14,15 @@ namespace EduUtils.Interface
         }
 
         /// <summary>
-        /// The result of the game that ended last; null while none has ended.
+        /// The result the game ended with; null while it plays (the host clears it when it starts a game).
         /// </summary>
-        public static GAME_RESULT? Result { get; private set; }
+        public static GAME_RESULT? Result { get; set; }
 
+        /// <summary>The first result stands: the game has ended, and a later one is ignored.</summary>
         internal static void GameOver(GAME_RESULT result)
         {
+            if (Result != null)
+                return;
             Result = result;
             Debug.Log("Game over: " + result);
         }
