@@ -27,8 +27,8 @@ public class AnimalEventManager : MonoBehaviour {
 
 	void Start(){
 		// Sibling order matters: CheckAnswer compares the bar index with the target's sibling
-		// index, so the door must sit at 0 and the bowl at 2 (bar 2 is food).
-		foodBol.SetSiblingIndex(2);
+		// index, so the door must sit at 0 and the bowl at 1.
+		foodBol.SetSiblingIndex(1);
 		sleepDoor.transform.SetSiblingIndex(0);
 		foodBol.gameObject.AddComponent<MouseEventSystem>().MouseEvent += BoolClickEvent;
 		sleepDoor.gameObject.AddComponent<SequenceMouseEvent>().MouseEvent += DoorClickEvent;

@@ -42,14 +42,14 @@ public class HappyFarmTests
     }
 
     [Fact]
-    public void DoorAnswersSleepAndBowlAnswersFoodOnly()
+    public void DoorAnswersSleepBowlAnswersFoodAndNeitherGarbage()
     {
         Play play = new Play("HappyFarm");
         BarrManager bars = GameObject.Find("Cow/Bars").GetComponent<BarrManager>();
         bars.MakeActive(0);
-        Assert.Equal("Bad! Good!", Answers(play.Do("click Cow/Bowl", "click Cow/Door")));
+        Assert.Equal("Good!", Answers(play.Do("click Cow/Door")));
         bars.MakeActive(1);
-        Assert.Equal("Bad!", Answers(play.Do("click Cow/Bowl")));
+        Assert.Equal("Bad! Bad!", Answers(play.Do("click Cow/Bowl", "click Cow/Door")));
         bars.MakeActive(2);
         Assert.Equal("Good!", Answers(play.Do("click Cow/Bowl")));
     }

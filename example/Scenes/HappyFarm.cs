@@ -6,9 +6,10 @@ public static partial class Scenes
 {
     /// <summary>
     /// Three screens, an animal each with its bars (Sleep, Garbage, Food) and what answers them: the
-    /// Door, the garbage pieces (hidden until asked for) and the Bowl (Door, Trash, Bowl in bar order,
-    /// as the answer is the sibling index). The camera's arrows and the bubbles (showing the other
-    /// animals) move between screens.
+    /// Door, the garbage pieces (hidden until asked for) and the Bowl. The answer is the sibling index:
+    /// the Bowl comes before the Door, so the script's Start (Bowl to 1, then Door to 0) leaves Door,
+    /// Trash, Bowl in bar order. The camera's arrows and the bubbles (showing the other animals) move
+    /// between screens.
     /// </summary>
     static void HappyFarm()
     {
@@ -31,11 +32,11 @@ public static partial class Scenes
         for (int i = 0; i < 3; i++)
         {
             AnimalEventManager animal = game.animals[i] = Sprite(kinds[i], null, screens[i], 0).gameObject.AddComponent<AnimalEventManager>();
-            animal.sleepDoor = Seq("Door", animal.transform, -5, 0, "Shut", "Open");
-            animal.sleepDoor.gameObject.AddComponent<BoxCollider2D>();
-            animal.Trash = Seq("Trash", animal.transform, 0, -3, "Empty", "Full");
             animal.foodBol = Button("Bowl", animal.transform, 5, 0).transform;
             Sprite("Meal", animal.foodBol);
+            animal.Trash = Seq("Trash", animal.transform, 0, -3, "Empty", "Full");
+            animal.sleepDoor = Seq("Door", animal.transform, -5, 0, "Shut", "Open");
+            animal.sleepDoor.gameObject.AddComponent<BoxCollider2D>();
             animal.Garbages = new Transform[2];
             for (int j = 0; j < 2; j++)
             {
