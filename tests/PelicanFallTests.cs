@@ -7,7 +7,7 @@ using Xunit;
 
 public class PelicanFallTests
 {
-    static GameObject[] Shown(string colour) => Enumerable.Range(1, 9).Select(i => GameObject.Find("Baloon" + i))
+    static GameObject[] Shown(string colour) => Enumerable.Range(1, 11).Select(i => GameObject.Find("Baloon" + i))
         .Where(b => b.transform.localScale.x > 0 && b.GetComponent<ObjectSequence>().CurrentChild.name == colour).ToArray();
 
     static object Run(PelicanFallLevel level, string method) =>
@@ -19,10 +19,10 @@ public class PelicanFallTests
     [Fact]
     public void PoppingTheAskedBalloonsDropsFourPelicans()
     {
-        Play play = new Play("PelicanFall", 3);
+        Play play = new Play("PelicanFall", 1);
         string said = play.Do("wait 1");
         string colour = Regex.Match(said, @"nr of (\w+)").Groups[1].Value;
-        GameObject wrong = Enumerable.Range(1, 9).Select(i => GameObject.Find("Baloon" + i)).First(b => !Shown(colour).Contains(b));
+        GameObject wrong = Enumerable.Range(1, 11).Select(i => GameObject.Find("Baloon" + i)).First(b => !Shown(colour).Contains(b));
         Assert.Contains("Bad click", play.Do("click " + wrong.name));
         Assert.Equal(2, GameObject.Find("Lives").GetComponentsInChildren<SpriteRenderer>().Length);
         for (int level = 0; level < 4; level++)
@@ -36,6 +36,7 @@ public class PelicanFallTests
             said = play.Do("move Pelican 0 -8", "wait 1.5");
         }
         Assert.EndsWith("Game over: SUCCESS\n", said);
+        Assert.Contains("4 nr of", play.All);
     }
 
     [Fact]
@@ -46,7 +47,6 @@ public class PelicanFallTests
         int[] colors = Colors(level);
         for (int c = 0; c < 4; c++)
             Assert.Equal(colors[c], level.baloons.Count(b => b.CurrentChildIndex == c));
-        level.baloons = new ObjectSequence[11];
         for (int i = 0; i < 100; i++)
         {
             Run(level, "GenerateColorArray");

@@ -4,7 +4,7 @@ using UnityEngine;
 public static partial class Scenes
 {
     /// <summary>
-    /// Four levels of nine balloons (eight and one extra) over a pelican; the voice says a count and a
+    /// Four levels of eleven balloons (eight and three extras) over a pelican; the voice says a count and a
     /// colour, the shown child of a balloon is its colour. Balloon names repeat from level to level:
     /// only the level on screen is active.
     /// </summary>
@@ -32,10 +32,10 @@ public static partial class Scenes
             PelicanFallLevel fall = level.AddComponent<PelicanFallLevel>();
             fall.main = game;
             fall.pelican = Sprite("Pelican", level.transform, 0, -2).transform;
-            fall.baloons = new EduUtils.Visual.ObjectSequence[9];
-            for (int i = 0; i < 9; i++)
+            fall.baloons = new EduUtils.Visual.ObjectSequence[11];
+            for (int i = 0; i < 11; i++)
             {
-                fall.baloons[i] = Seq("Baloon" + (i + 1), level.transform, -8 + 2 * i, 1, colours);
+                fall.baloons[i] = Seq("Baloon" + (i + 1), level.transform, -7.5f + 1.5f * i, 1, colours);
                 fall.baloons[i].gameObject.AddComponent<BoxCollider2D>();
                 fall.baloons[i].gameObject.AddComponent<Baloon>();
             }
