@@ -14,8 +14,18 @@ public class PlayerPositionSwitchTests
         string hit = play.Do("touch Player Obstacle(Clone)", "tree Lives");
         Assert.Contains("Sound: Bad", hit);
         Assert.DoesNotContain("Life3", hit);
-        Assert.EndsWith("Game over: SUCCESS\n", play.Do("wait 8").Replace("\r", ""));
+        Assert.EndsWith("Game over: SUCCESS\n", play.Do("wait 60").Replace("\r", ""));
         Assert.Contains("Life2", play.Do("tree Lives"));
+    }
+
+    [Fact]
+    public void ThreeHitsBeforeTheTimerEndsLose()
+    {
+        Play play = new Play("PlayerPositionSwitch", 1);
+        string printed = play.Do("wait 4");
+        for (int hit = 0; hit < 3; hit++)
+            printed = play.Do("touch Player Obstacle(Clone)", "wait 5");
+        Assert.EndsWith("END GAME BAD!\nGame over: FAIL\n", printed.Replace("\r", ""));
     }
 
     [Fact]

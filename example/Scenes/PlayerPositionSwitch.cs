@@ -4,7 +4,7 @@ public static partial class Scenes
 {
     /// <summary>
     /// Two lanes (y 2 and -2); obstacles come from the right in either lane. A click switches the
-    /// player's lane; after 10 s the player drives off and wins.
+    /// player's lane; when the script's timer (61 s) runs out the player drives off and wins.
     /// </summary>
     static void PlayerPositionSwitch()
     {
@@ -17,7 +17,6 @@ public static partial class Scenes
         game.Player = Button("Player", null, -8, 0);
         game.StartPositions = new[] { Obj("StartPosition1", null, -8, 2).transform, Obj("StartPosition2", null, -8, -2).transform };
         game.moveSpeed = 0.3f;
-        game.leftTimer = 10;
         game.PoofFX = Particles("PoofFX");
         game.bgMover = Obj("Background").AddComponent<ScrollingBgScript>();
         game.bgMover.bgRender = game.bgMover.gameObject.AddComponent<SpriteRenderer>();
