@@ -52,10 +52,10 @@ public static partial class Scenes
 
     static AudioClip[] Clips(float seconds, params string[] names) => names.Select(n => Clip(n, seconds)).ToArray();
 
-    static LifeHUD Lives(int count = 3)
+    static LifeHUD Lives()
     {
         GameObject hud = Obj("Lives", null, -8, 4.5f);
-        for (int i = 1; i <= count; i++)
+        for (int i = 1; i <= 3; i++)
             Sprite("Life" + i, hud.transform, i, 0);
         return hud.AddComponent<LifeHUD>();
     }

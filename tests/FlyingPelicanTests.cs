@@ -9,9 +9,12 @@ public class FlyingPelicanTests
         Play play = new Play("FlyingPelican");
         play.Do("key Horizontal 1", "key Vertical 1", "wait 1", "key Vertical 0");
         Transform fulger = GameObject.Find("Fulger").transform;
-        Assert.Equal(new Vector2(0, 4), (Vector2)GameObject.Find("Pelican").transform.position);
+        Vector3 pelican = GameObject.Find("Pelican").transform.position;
+        Assert.Equal(0, pelican.x, 3);
+        Assert.Equal(4, pelican.y, 3);
         Assert.Contains("Hit...", play.Do("touch Pelican Obstacle1", "wait 0.6"));
-        Assert.Equal(new Vector2(-6.5f, 4), (Vector2)fulger.position);
+        Assert.Equal(-6.5f, fulger.position.x, 3);
+        Assert.Equal(4, fulger.position.y, 3);
         play.Do("touch Pelican Fulger", "wait 0.5");
         Assert.DoesNotContain("Life3", play.Do("tree Lives"));
         Assert.False(fulger.gameObject.activeSelf);

@@ -19,7 +19,7 @@ public static partial class Scenes
         GameObject pelican = Obj("Pelican", null, -6, 0);
         pelican.AddComponent<BoxCollider2D>();
         pelican.AddComponent<Rigidbody2D>();
-        pelican.AddComponent<Animator>().Play("pelican_flying");
+        pelican.AddComponent<Animator>();
         pelican.AddComponent<FlappyChar>().flapVelocity = 5;
         pelican.AddComponent<Pelican>();
         game.Pelican = pelican.transform;

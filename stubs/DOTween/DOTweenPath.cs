@@ -1,5 +1,5 @@
 // Stand-in for DOTween's DOTweenPath component: a path set by the scene (waypoints in world space,
-// duration, path type, onComplete) that its object follows from where it stands. Written from the
+// path type, onComplete) that its object follows from where it stands, in one second. Written from the
 // games' calls. Not the real library.
 using UnityEngine;
 using UnityEngine.Events;
@@ -9,7 +9,6 @@ namespace DG.Tweening
     public class DOTweenPath : MonoBehaviour
     {
         public Vector3[] waypoints = new Vector3[0];
-        public float duration = 1f;
         public PathType pathType;
         public UnityEvent onComplete = new UnityEvent();
 
@@ -20,7 +19,7 @@ namespace DG.Tweening
         {
             if (tween == null)
             {
-                tween = Tween.OnPath(transform, waypoints, duration, pathType, 10).OnComplete(() => onComplete.Invoke());
+                tween = Tween.OnPath(transform, waypoints, 1f, pathType, 10).OnComplete(() => onComplete.Invoke());
                 tween.path = new Path(transform.position, waypoints, pathType, 10);
             }
             return tween;

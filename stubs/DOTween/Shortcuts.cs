@@ -12,19 +12,19 @@ namespace DG.Tweening
             => Tween.To(target, () => target.position, v => target.position = v, endValue, duration);
 
         public static Tween DOMoveX(this Transform target, float endValue, float duration)
-            => Axis(target, false, true, endValue, duration, false);
+            => Axis(target, false, true, endValue, duration);
 
         public static Tween DOMoveY(this Transform target, float endValue, float duration, bool snapping = false)
-            => Axis(target, false, false, endValue, duration, snapping);
+            => Axis(target, false, false, endValue, duration);
 
         public static Tween DOLocalMove(this Transform target, Vector3 endValue, float duration)
             => Tween.To(target, () => target.localPosition, v => target.localPosition = v, endValue, duration);
 
         public static Tween DOLocalMoveX(this Transform target, float endValue, float duration)
-            => Axis(target, true, true, endValue, duration, false);
+            => Axis(target, true, true, endValue, duration);
 
         public static Tween DOLocalMoveY(this Transform target, float endValue, float duration)
-            => Axis(target, true, false, endValue, duration, false);
+            => Axis(target, true, false, endValue, duration);
 
         public static Tween DOScale(this Transform target, Vector3 endValue, float duration)
             => Tween.To(target, () => target.localScale, v => target.localScale = v, endValue, duration);
@@ -54,20 +54,20 @@ namespace DG.Tweening
         public static Tween DOPath(this Transform target, Vector3[] path, float duration, PathType pathType, PathMode pathMode, int resolution)
             => Tween.OnPath(target, path, duration, pathType, resolution).Play();
 
-        // Stops the transform's tweens; with complete they end first (on their end value, with OnComplete).
-        public static void DOKill(this Transform target, bool complete) => Tween.KillOf(target, complete);
+        // Stops the transform's tweens where they are (every caller passes complete as false).
+        public static void DOKill(this Transform target, bool complete) => Tween.KillOf(target);
 
         public static Tween DOFade(this SpriteRenderer target, float endValue, float duration)
             => Tween.To(target, () => new Vector3(target.color.a, 0f, 0f),
                 v => target.color = new Color(target.color.r, target.color.g, target.color.b, v.x), new Vector3(endValue, 0f, 0f), duration);
 
         // Moves one coordinate (x or y) of the position, leaving the others as they are then.
-        static Tween Axis(Transform target, bool local, bool x, float endValue, float duration, bool snapping)
+        static Tween Axis(Transform target, bool local, bool x, float endValue, float duration)
         {
             return Tween.To(target, () => local ? target.localPosition : target.position, v =>
             {
                 Vector3 p = local ? target.localPosition : target.position;
-                float c = snapping ? (float)Math.Round(x ? v.x : v.y) : (x ? v.x : v.y);
+                float c = x ? v.x : v.y;
                 p = x ? new Vector3(c, p.y, p.z) : new Vector3(p.x, c, p.z);
                 if (local)
                     target.localPosition = p;

@@ -124,14 +124,6 @@ namespace DG.Tweening
             Play();
         }
 
-        // Stops the tween; with complete it first ends it on its end value and calls OnComplete.
-        internal void Kill(bool complete)
-        {
-            if (complete && playing)
-                Finish();
-            playing = false;
-        }
-
         internal static void KillAll()
         {
             foreach (Tween tween in live)
@@ -139,13 +131,13 @@ namespace DG.Tweening
             live.Clear();
         }
 
-        // Stops the tweens of target (see Kill).
-        internal static void KillOf(UnityEngine.Object target, bool complete)
+        // Stops the tweens of target where they are.
+        internal static void KillOf(UnityEngine.Object target)
         {
             foreach (Tween tween in live.ToArray())
             {
                 if (ReferenceEquals(tween.target, target))
-                    tween.Kill(complete);
+                    tween.playing = false;
             }
         }
 

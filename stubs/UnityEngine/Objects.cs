@@ -90,10 +90,6 @@ namespace UnityEngine
             Host.objects.Add(this);
         }
 
-        public GameObject() : this("New Game Object")
-        {
-        }
-
         public Transform transform => (Transform)components[0];
         public GameObject gameObject => this;
         public bool activeSelf => active;
@@ -155,15 +151,12 @@ namespace UnityEngine
         /// <summary>An active object by name, or by a path of names such as "Panel/Button".</summary>
         public static GameObject Find(string name)
         {
-            string[] parts = name.Trim('/').Split('/');
-            return Host.objects.FirstOrDefault(g => !g.destroyed && g.activeInHierarchy && Matches(g.transform, parts, parts.Length - 1)
-                && (!name.StartsWith("/") || PathDepth(g.transform) == parts.Length));
+            string[] parts = name.Split('/');
+            return Host.objects.FirstOrDefault(g => !g.destroyed && g.activeInHierarchy && Matches(g.transform, parts, parts.Length - 1));
         }
 
         static bool Matches(Transform t, string[] parts, int i) =>
             i < 0 || (t != null && t.name == parts[i] && (i == 0 || Matches(t.parent, parts, i - 1)));
-
-        static int PathDepth(Transform t) => t == null ? 0 : 1 + PathDepth(t.parent);
 
         internal void DestroyTree()
         {
@@ -193,7 +186,6 @@ namespace UnityEngine
         public T[] GetComponents<T>() => gameObject.GetComponents<T>();
         public T GetComponentInChildren<T>() => gameObject.GetComponentInChildren<T>();
         public T[] GetComponentsInChildren<T>() => gameObject.GetComponentsInChildren<T>();
-        public T GetComponentInParent<T>() => gameObject.GetComponentInParent<T>();
 
         /// <summary>Runs once when the component first sits on an active object (for the stand-in's own parts).</summary>
         internal virtual void OnWake()

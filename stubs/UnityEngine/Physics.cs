@@ -9,13 +9,11 @@ namespace UnityEngine
     {
         public bool isTrigger;
 
-        /// <summary>The box it covers around its object, before the object's scale (for the host's scenes).</summary>
-        public Vector2 size = Vector2.one;
-
+        /// <summary>Whether the point lies in its box: 1 x 1 around its object, times the object's scale.</summary>
         internal bool Holds(Vector2 point)
         {
             Vector3 scale = transform.lossyScale, center = transform.position;
-            float halfWidth = Mathf.Abs(size.x * scale.x) / 2, halfHeight = Mathf.Abs(size.y * scale.y) / 2;
+            float halfWidth = Mathf.Abs(scale.x) / 2, halfHeight = Mathf.Abs(scale.y) / 2;
             return halfWidth > 0 && halfHeight > 0 && Mathf.Abs(point.x - center.x) <= halfWidth && Mathf.Abs(point.y - center.y) <= halfHeight;
         }
     }
