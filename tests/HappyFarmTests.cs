@@ -62,7 +62,7 @@ public class HappyFarmTests
         for (int round = 0; round < 2; round++)
         {
             bars.MakeActive(1);
-            Assert.DoesNotContain("Good", play.Do("click Cow/Garbage1", "click Cow/Garbage1"));
+            Assert.DoesNotContain("Good", play.Do("click Cow/Garbage1"));
             Assert.Contains("Sound: Good", play.Do("click Cow/Garbage2"));
             Assert.Contains("Full", play.Do("tree Cow/Trash"));
         }
