@@ -194,8 +194,9 @@ public class FamilyMemberCrush : MainGameScript
      */
     private void CellClicked( CandyCrushCell target, MouseEventType type)
     {
-        // Empty cells, which are waiting to be refilled, cannot be selected.
-        if( type == MouseEventType.MOUSE_DOWN && canClick && target.candySequence != null )
+        // No cell is taken while one is empty and waiting to be refilled: isMatch reads every
+        // neighbour's candy, and the first cell's candy may have gone since it was selected.
+        if( type == MouseEventType.MOUSE_DOWN && canClick && !isEmptyCell() )
         {
            
             //clicked first

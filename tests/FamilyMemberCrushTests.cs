@@ -17,6 +17,16 @@ public class FamilyMemberCrushTests
         Assert.Contains("Game over: SUCCESS", play.Do("wait 6"));
     }
 
+    [Fact]
+    public void NoCellIsTakenWhileOneWaitsToBeRefilled()
+    {
+        Play play = new Play("FamilyMemberCrush", 1);
+        // The swap's line empties Cell32, Cell42 and Cell52; Cell52 is picked before its candy goes.
+        Assert.Contains("ok", play.Do("wait 8", "click Cell42", "click Cell43", "click Cell52", "wait 0.6"));
+        Assert.Null(GameObject.Find("Cell52").GetComponent<CandyCrushCell>().candySequence);
+        Assert.Equal("", play.Do("click Cell51", "click Cell11", "click Cell21"));
+    }
+
     // The filled grid set to kinds (row + 2 column) % 5: no two neighbours alike.
     static CandyCrushGrid Grid(out FamilyMemberCrush game)
     {
