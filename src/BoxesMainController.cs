@@ -301,7 +301,8 @@ public class BoxesMainController : MainGameScript
                 CorrectBoxes.Remove(targetIndex);
                 SetBoxPropierties(target);
             }
-            else
+            // A box already loaded this round is still one of the selected boxes: no life for it.
+            else if (System.Array.IndexOf(selectedBox, target.transform) < 0)
                 TakeLife(target);
         }
     }

@@ -16,7 +16,11 @@ public class BoxesTests
         for (int level = 0; level < 5; level++)
         {
             foreach (Match asked in Regex.Matches(said, "Asking for: (\\w+)"))
+            {
                 Assert.Contains("Good!", play.Do("click " + asked.Groups[1].Value, "wait 2"));
+                // Its box (Box/Look/Animals/animal), loaded, clicked again while a second waits costs no life.
+                Assert.DoesNotContain("Bad!", play.Do("click " + GameObject.Find(asked.Groups[1].Value).transform.parent.parent.parent.name));
+            }
             play.Do("press MoveRight", "wait 0.1");
             Assert.Equal(-500, Game.carMain.BackWeel.motor.motorSpeed);
             play.Do("release", "key Horizontal -1", "wait 0.1");
