@@ -177,7 +177,7 @@ public class CharacterBuilder : MainGameScript
 
 		elementClick = true;
 		// Index of the element slot whose variant is spoken, not the variant index itself.
-		askedElementIndex = elementRandom.getRandom();
+		askedElementIndex = new Randomizer(ElementsSequence).getRandom();
 		if (isTutorial)
 		{
 			for (int i = 0; i < ElementsSequence.Length; i++)

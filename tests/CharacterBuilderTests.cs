@@ -1,3 +1,5 @@
+using System.Text.RegularExpressions;
+using UnityEngine;
 using Xunit;
 
 public class CharacterBuilderTests
@@ -20,5 +22,15 @@ public class CharacterBuilderTests
         Assert.Contains("Sound: PointyEars", p.Do("click Eyes", "wait 1", "click BrownEyes", "wait 2"));
         Assert.Contains("Sound: CurlyHair", p.Do("click Ears", "wait 1", "click PointyEars", "wait 2"));
         Assert.EndsWith("END GAME GOOD!\nGame over: SUCCESS\n", p.Do("click Hair", "wait 1", "click CurlyHair", "wait 2").Replace("\r", ""));
+    }
+
+    [Fact]
+    public void AsksForOneOfTheSlotsThePanelHolds()
+    {
+        Play p = new Play("CharacterBuilder", 1);
+        // Eyes, asked second, keeps two slots for its three variants.
+        Object.DestroyImmediate(GameObject.Find("Elements").transform.GetChild(1).GetChild(2).gameObject);
+        string eyes = Regex.Match(p.Do("wait 1", "click Hair", "wait 1", "click RedHair", "wait 2"), "Sound: (\\w+Eyes)").Groups[1].Value;
+        Assert.Contains("Good!", p.Do("click Eyes", "wait 1", "click " + eyes));
     }
 }
