@@ -11,6 +11,11 @@ public class CarController : MonoBehaviour
     private Rigidbody2D rb;
     public bool canJump = true;
     /// <summary>
+    /// A click is seen for one rendered frame, which may hold no fixed step or several, so Update
+    /// keeps it for the next fixed step.
+    /// </summary>
+    bool clicked;
+    /// <summary>
     /// Body rotation is clamped to ±30 degrees so hops cannot flip the vehicle.
     /// </summary>
     float minRotation = -30f, maxRotation = 30f;
@@ -118,9 +123,17 @@ public class CarController : MonoBehaviour
 
     }
 
+    void Update()
+    {
+        if (Input.GetMouseButtonDown(0))
+            clicked = true;
+    }
+
     private void FixedUpdate()
     {
-        if(canJump && Input.GetMouseButtonDown(0) && main.hasStations)
+        bool jump = clicked;
+        clicked = false;
+        if(canJump && jump && main.hasStations)
         {
             RaycastHit2D hit = Physics2D.Raycast(Camera.main.ScreenToWorldPoint(Input.mousePosition), Vector2.zero);
 
