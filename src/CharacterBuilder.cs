@@ -164,8 +164,9 @@ public class CharacterBuilder : MainGameScript
 		elementRandom = new Randomizer(ElementsSequence[0].children, true);
 		foreach (var item in ElementsSequence)
 		{
-			// GetOrAdd keeps one component per element, but the handler is added again each
-			// question, so ElementClickEvent can fire several times per click.
+			// GetOrAdd keeps one component per element; the handler is taken off before it is
+			// added again, so ElementClickEvent fires once per click.
+			item.gameObject.GetOrAddComponent<SequenceMouseEvent>().MouseEvent -= ElementClickEvent;
 			item.gameObject.GetOrAddComponent<SequenceMouseEvent>().MouseEvent += ElementClickEvent;
 			item.setCurrentChildIndex(elementRandom.getRandom());
 		}

@@ -68,7 +68,8 @@ public class PelicanFall : MainGameScript
 
     private void SoundButtonClicked(GameObject target, MouseEventType type)
     {
-        if (type==MouseEventType.CLICK)
+        // Before the level's first question is drawn its count is 0: there is nothing to say yet.
+        if (type==MouseEventType.CLICK && levels[nrLevel].getQuestionNr > 0)
         {
             if (canListen)
             {
