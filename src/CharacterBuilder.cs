@@ -166,8 +166,9 @@ public class CharacterBuilder : MainGameScript
 		{
 			// GetOrAdd keeps one component per element; the handler is taken off before it is
 			// added again, so ElementClickEvent fires once per click.
-			item.gameObject.GetOrAddComponent<SequenceMouseEvent>().MouseEvent -= ElementClickEvent;
-			item.gameObject.GetOrAddComponent<SequenceMouseEvent>().MouseEvent += ElementClickEvent;
+			SequenceMouseEvent mouseEvent = item.gameObject.GetOrAddComponent<SequenceMouseEvent>();
+			mouseEvent.MouseEvent -= ElementClickEvent;
+			mouseEvent.MouseEvent += ElementClickEvent;
 			item.setCurrentChildIndex(elementRandom.getRandom());
 		}
 	}
