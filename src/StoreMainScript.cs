@@ -93,28 +93,28 @@ public class StoreMainScript : MainGameScript
         // OtherCoat is made fresh each round and filled only with blocks from this round, so
         // filler clothes avoid both the asked coat and its pair.
         Randomizer OtherCoat = new Randomizer(Clothes[0].children, false);
-        Randomizer CharacterRandom = new Randomizer(Clothes, false);
+        Randomizer SlotRandom = new Randomizer(Clothes, false);
         //Set the level index
         LevelSequence.setCurrentChildIndex(levelIndex);
-        // Index of the slot holding the asked garment; a second slot drawn from CharacterRandom
+        // Index of the slot holding the asked garment; a second slot drawn from SlotRandom
         // below receives the paired one.
-        askedCoatIndex = CharacterRandom.getRandom(false);
+        askedCoatIndex = SlotRandom.getRandom(false);
         Clothes[askedCoatIndex].setCurrentChildIndex(CoatRandom.getRandom(false));
         OtherCoat.randomRule.addBlock(CoatRandom.randomRule.getLastBlock());
-        int laLa = CoatRandom.randomRule.getLastBlock();
+        int lookAlikeIndex = CoatRandom.randomRule.getLastBlock();
         // Pairs child indices 0-1, 2-3 and so on: 4 gives 5 and 5 gives 4, so a coat's look-alike
         // is always on screen as a distractor.
-        laLa = (laLa % 2 == 0) ? laLa + 1 : laLa - 1;
-        Clothes[CharacterRandom.getRandom(false)].setCurrentChildIndex(laLa);
-        CoatRandom.randomRule.addBlock(laLa);
-        OtherCoat.randomRule.addBlock(laLa);
+        lookAlikeIndex = (lookAlikeIndex % 2 == 0) ? lookAlikeIndex + 1 : lookAlikeIndex - 1;
+        Clothes[SlotRandom.getRandom(false)].setCurrentChildIndex(lookAlikeIndex);
+        CoatRandom.randomRule.addBlock(lookAlikeIndex);
+        OtherCoat.randomRule.addBlock(lookAlikeIndex);
         //Set other clothes to random
         for (int i = 0; i < Clothes.Length; i++)
         {
             Clothes[i].gameObject.SetActive(true);
-            // Skips the asked slot and the distractor slot, which relies on CharacterRandom having
+            // Skips the asked slot and the distractor slot, which relies on SlotRandom having
             // handed out two different indices.
-            if (i != askedCoatIndex && i != CharacterRandom.randomRule.getLastBlock())
+            if (i != askedCoatIndex && i != SlotRandom.randomRule.getLastBlock())
             {
                 Clothes[i].setCurrentChildIndex(OtherCoat.getRandom(false));
             }
@@ -156,8 +156,8 @@ public class StoreMainScript : MainGameScript
         CharacterTween = LevelSequence.CurrentChild.GetComponent<TweenPathManager>();
         // Chooses the Characters entry by the answer: index 1 for a correct answer, index 0 for a
         // wrong one; the other character is hidden.
-        int isBad = correct ? 1 : 0;
-        currentCharacter = CharacterTween.Characters[isBad];
+        int characterIndex = correct ? 1 : 0;
+        currentCharacter = CharacterTween.Characters[characterIndex];
         // The path always leads to the asked slot, whichever garment was clicked.
         Vector3[] waypoints = CharacterTween.Points[askedCoatIndex]
             .GetComponent<DOTweenPath>().GetTween().PathGetDrawPoints(10);
