@@ -30,7 +30,7 @@ public class AnimalEventManager : MonoBehaviour {
 		// index, so the door must sit at 0 and the bowl at 1.
 		foodBol.SetSiblingIndex(1);
 		sleepDoor.transform.SetSiblingIndex(0);
-		foodBol.gameObject.AddComponent<MouseEventSystem>().MouseEvent += BoolClickEvent;
+		foodBol.gameObject.AddComponent<MouseEventSystem>().MouseEvent += BowlClickEvent;
 		sleepDoor.gameObject.AddComponent<SequenceMouseEvent>().MouseEvent += DoorClickEvent;
 		foreach (Transform garbage in Garbages) {
 			garbage.gameObject.AddComponent<MouseEventSystem>().MouseEvent += GarbageEventClick;
@@ -90,7 +90,7 @@ public class AnimalEventManager : MonoBehaviour {
 
 	}
 
-	private void BoolClickEvent(GameObject target, MouseEventType type){
+	private void BowlClickEvent(GameObject target, MouseEventType type){
 		if(type == MouseEventType.CLICK && canClick){
 			target.transform.GetChild(0).gameObject.SetActive(true);
 			CheckAnswer(foodBol);

@@ -59,7 +59,7 @@ public class HappyFarm : MainGameScript
 	public int soundIndex;
 
 	Randomizer ArrayRandom;
-	List<int[]> AllNumbers;
+	List<int[]> BubbleIndexArrays;
 
 	SoundManager sManager;
 	SoundClip goodFXClip;
@@ -85,7 +85,7 @@ public class HappyFarm : MainGameScript
 		// Each animal takes one shuffled row as its starting bar percentages, e.g. {85,3,67} could
 		// become {3,67,85}.
 		ArrayRandom = new Randomizer(Numbers, false);
-		AllNumbers = new List<int[]>()
+		BubbleIndexArrays = new List<int[]>()
 		{
 			firstBubbleArr,
 			secondBubbleArr,
@@ -156,13 +156,10 @@ public class HappyFarm : MainGameScript
 
 	public void setBarValues(){
 		for(int i = 0; i < animals.Length; i++){
-			float value  = 0;
-
 			int index = ArrayRandom.getRandom(false);
 			float[] nums = new float[3];
 			for(int j = 0; j < Numbers[index].Length; j++){
-				value = Numbers[index][j];
-				nums[j] = value; 
+				nums[j] = Numbers[index][j];
 			}
 			animals[i].animalBar.SetPrecentage(nums);
 		}
@@ -234,7 +231,7 @@ public class HappyFarm : MainGameScript
 
 		foreach (ObjectSequence sequence in Bubbles[currentPosIndex].GetComponentsInChildren<ObjectSequence>())
 			sequence.gameObject.GetOrAddComponent<SequenceMouseEvent>().MouseEvent += BubbleEventClick;
-		SetBubbleCurrentChildIndex(AllNumbers[currentPosIndex], currentPosIndex);
+		SetBubbleCurrentChildIndex(BubbleIndexArrays[currentPosIndex], currentPosIndex);
 	}
 
 	void BubbleEventClick (ObjectSequence target, MouseEventType type)
