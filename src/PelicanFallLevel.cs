@@ -168,8 +168,8 @@ public class PelicanFallLevel : MonoBehaviour
         {
             // Counts come from 0..3 plus 2, giving 2..5 balloons asked.
             Randomizer questionColorRandom = Randomizer.CreateRandomizer<RandomizerRules.SemiRandom>(0, 3, false);
-            bool redo =false;
-            while(!redo)
+            bool accepted =false;
+            while(!accepted)
             {
                 _questionColor = colorRandom.getRandom();
                 _questionNr = questionColorRandom.getRandom() + 2;//minim 2
@@ -178,7 +178,7 @@ public class PelicanFallLevel : MonoBehaviour
                 // 2, 3 or 5, not 4.
                 if (colors[_questionColor]-_questionNr==0 || colors[_questionColor] - _questionNr>1)
                 {
-                redo = true;
+                accepted = true;
                 }
             }
             _questionNrConst = _questionNr;
