@@ -510,10 +510,10 @@ public class FamilyMemberCrush : MainGameScript
             // getNeighbors is called with false; clicking the same cell fails this test and falls
             // through to the deselect branch.
             GridPoint[] points = gameGrid.getNeighbors( gameGrid.getPositionOfDirectChild(clickedFirst), false );
-            GridPoint header = gameGrid.getPositionOfDirectChild(target);
+            GridPoint targetPoint = gameGrid.getPositionOfDirectChild(target);
             foreach(GridPoint p in points)
             {
-                if(header == p)
+                if(targetPoint == p)
                     return true;
             }
 
