@@ -2,11 +2,11 @@ using UnityEngine;
 using UnityEngine.Events;
 public class Pelican : MonoBehaviour
 {
-    private Vector3 oldPos;
+    private Vector3 oldAngles;
     // Start is called before the first frame update
     void Start()
     {
-        oldPos = gameObject.transform.localEulerAngles;
+        oldAngles = gameObject.transform.localEulerAngles;
     }
 
     /// <summary>
@@ -17,10 +17,10 @@ public class Pelican : MonoBehaviour
     {
         if (gameObject.transform.localRotation.z>0.5 || gameObject.transform.localRotation.z < -0.5)
         {
-            gameObject.transform.localEulerAngles = oldPos;
+            gameObject.transform.localEulerAngles = oldAngles;
         }
         else { 
-        oldPos = gameObject.transform.localEulerAngles;
+        oldAngles = gameObject.transform.localEulerAngles;
         }
     }
 }

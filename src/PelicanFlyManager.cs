@@ -22,11 +22,11 @@ public class PelicanFlyManager : MainGameScript
 	public GameObject HartieInceput;
 	public GameObject HartieFinal;
     private TimeCalculator FlyPelicanHartieEnd = new TimeCalculator(1, 0.2f);
-    Animator PelicanBad;
+    Animator PelicanAnimator;
 	Rigidbody2D PelicanRigidbody;
 
 	SoundManager sManager;
-	SoundClip GoodFXCLip;
+	SoundClip GoodFXClip;
 	SoundClip BadFXClip;
 
 	void Start()
@@ -34,12 +34,12 @@ public class PelicanFlyManager : MainGameScript
 		SoundManager.reset();
 		sManager = SoundManager.getInstance();
 
-		GoodFXCLip = sManager.addSound(GoodFX, "SFX");
+		GoodFXClip = sManager.addSound(GoodFX, "SFX");
 		BadFXClip = sManager.addSound(BadFX, "SFX");
 
 		Pelican.gameObject.AddComponent<ColliderEventSystem>().TriggerEntered += PelicanHitFoodEvent;
 
-		PelicanBad = Pelican.GetComponent<Animator>();
+		PelicanAnimator = Pelican.GetComponent<Animator>();
 		PelicanRigidbody = Pelican.GetComponent<Rigidbody2D>();
 	}
 
@@ -47,7 +47,7 @@ public class PelicanFlyManager : MainGameScript
 	{
 		if(other.tag == "food")
 		{
-			sManager.Play(GoodFXCLip);
+			sManager.Play(GoodFXClip);
 			Instantiate(starsFX, Pelican.position, Quaternion.identity);
 			other.gameObject.SetActive(false);
 		}
@@ -55,7 +55,7 @@ public class PelicanFlyManager : MainGameScript
 		if(other.tag == "obstacle")
 		{
 			sManager.Play(BadFXClip);
-			PelicanBad.Play("bird_bad");
+			PelicanAnimator.Play("bird_bad");
 			Instantiate(poofFX, Pelican.position, Quaternion.identity);
 			Debug.Log("Bad!");
 			// Disabling the obstacle collider makes one obstacle cost at most one life.
@@ -101,6 +101,6 @@ public class PelicanFlyManager : MainGameScript
 	{
 		// Bad animation stays for three seconds before flying resumes.
 		yield return new WaitForSeconds(3);
-		PelicanBad.Play("pelican_flying");
+		PelicanAnimator.Play("pelican_flying");
 	}
 }
