@@ -12,7 +12,7 @@ using UnityEngine;
 public class CharacterAI : MonoBehaviour
 {
     public float speed;
-    private float goodSpeed;
+    private float initialSpeed;
 
     private Transform currentChildTransform;
     public bool alreadyHid;
@@ -20,7 +20,7 @@ public class CharacterAI : MonoBehaviour
 
     private CharacterSpawner spawner;
     private SplashManager main;
-    private Vector3 identityScale;
+    private Vector3 initialScale;
     // Start is called before the first frame update
     void Start()
     {
@@ -30,8 +30,8 @@ public class CharacterAI : MonoBehaviour
         currentChildTransform = transform.GetComponent<ObjectSequence>().CurrentChild.GetComponent<ObjectSequence>().CurrentChild.transform;
         currentChildTransform.gameObject.GetOrAddComponent<ColliderEventSystem>().TriggerEntered +=
             TransformTriggerEnter;
-        identityScale = transform.localScale;
-        goodSpeed = speed;
+        initialScale = transform.localScale;
+        initialSpeed = speed;
     }
 
     // Update is called once per frame
@@ -88,11 +88,11 @@ public class CharacterAI : MonoBehaviour
         // rotation.
         var finalPos= new Vector3(transform.rotation.y==0f? obj.transform.position.x+1.5f: obj.transform.position.x-1.5f, transform.position.y);
 
-        transform.localScale = identityScale;
+        transform.localScale = initialScale;
         transform.DOJump(finalPos, 2f, 0, .5f).OnComplete(() =>
         {
             currentChildTransform.GetComponent<Animator>().enabled = true;
-            speed = goodSpeed;
+            speed = initialSpeed;
         });
     }
 

@@ -84,9 +84,9 @@ public class SplashManager : MainGameScript
 
     private void StopSpawn()
     {
-        foreach (var character in character.CharactersOnScene)
+        foreach (var characterAI in character.CharactersOnScene)
         {
-            Destroy(character.gameObject);
+            Destroy(characterAI.gameObject);
         }
 
         spawner.canShoot = false;
@@ -151,8 +151,8 @@ public class SplashManager : MainGameScript
         {
             if (canClick)
             {
-                int requestedIndex = System.Array.IndexOf(SplashArray, target.transform);
-                if (requestedIndex == goodSplashIndex)
+                int clickedIndex = System.Array.IndexOf(SplashArray, target.transform);
+                if (clickedIndex == goodSplashIndex)
                 {
                     canClick = false;
                     // Freezes the hover highlight on the chosen splash while the panel leaves.
@@ -161,7 +161,7 @@ public class SplashManager : MainGameScript
                     sManager.Play(goodFXClip);
                     for (int i = 0; i < SplashArray.Length; i++)
                     {
-                        if (i != requestedIndex)
+                        if (i != clickedIndex)
                             SplashArray[i].GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, .6f);
                     }
 
