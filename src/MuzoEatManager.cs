@@ -25,7 +25,7 @@ public class MuzoEatManager : MainGameScript {
 	Randomizer FoodNeedToEat;
 	public bool CanClick = false;
 	int GoodIndex;
-	int FoodNeedToEndGame;
+	int FoodsEaten;
 	float PutQuestionTime;
 	float duration;
 	/// <summary>
@@ -83,17 +83,15 @@ public class MuzoEatManager : MainGameScript {
 			{
 				target.GetComponent<SpriteRenderer>().sortingOrder = 1;
 				sManager.Play(goodFXClip);
-                var eatGood = true;
-
                 target.transform.DOMove(MuzoMouth.transform.position, duration).SetEase(Ease.Linear);// += sprite moving to mouth
                 target.transform.DOScale(0.2f, duration);
-                FoodNeedToEndGame++;
+                FoodsEaten++;
 
-                StartCoroutine(FoodToEat(target, eatGood));
+                StartCoroutine(FoodToEat(target, true));
 
                 // The game is won when every food has been eaten once; the coroutine then skips
                 // the next question.
-                if(FoodNeedToEndGame == MuzoFoods.Length)
+                if(FoodsEaten == MuzoFoods.Length)
                 {
                 	Debug.Log("End Game good");
                 	die(1);
@@ -114,10 +112,9 @@ public class MuzoEatManager : MainGameScript {
 
                 sManager.Play(badFXClip);
 
-                var eatGood = false;
                 Debug.Log("Bad");
 
-                StartCoroutine(FoodToEat(target, eatGood));
+                StartCoroutine(FoodToEat(target, false));
             }
         }
 	}
@@ -131,7 +128,7 @@ public class MuzoEatManager : MainGameScript {
 			Destroy(target);
 			MuzoEat.Play("muzoEat");
 			yield return new WaitForSeconds(1.5f);
-			if(FoodNeedToEndGame != MuzoFoods.Length)
+			if(FoodsEaten != MuzoFoods.Length)
 				PutQuestion();
 			MuzoEat.Play("muzoIdle");
 		}
