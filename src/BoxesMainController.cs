@@ -103,9 +103,8 @@ public class BoxesMainController : MainGameScript
         // boxes stay visible.
         foreach (Transform target in selectedBox)
         {
-            Component targetC = (Component)target;
-            Destroy(targetC.gameObject.GetComponent<ColliderEventSystem>());
-            foreach(SpriteRenderer render in targetC.GetComponentsInChildren<SpriteRenderer>())
+            Destroy(target.gameObject.GetComponent<ColliderEventSystem>());
+            foreach(SpriteRenderer render in target.GetComponentsInChildren<SpriteRenderer>())
                 render.DOFade(0, 0.5f);
         }
 
@@ -202,7 +201,7 @@ public class BoxesMainController : MainGameScript
 
         // Distractor animals are drawn from 0 to 10 with the asked animals blocked, so a wrong box
         // never shows an asked animal.
-        Randomizer randomX = new Randomizer(0, 10, false);
+        Randomizer distractorRandom = new Randomizer(0, 10, false);
 
         for (int i = 0; i < selectedBox.Length; i++)
         {
@@ -214,12 +213,12 @@ public class BoxesMainController : MainGameScript
                 // Asked animals are remembered so a repeated round after a fall can reuse them in
                 // the same order.
                 AnimalIndexes.Add(animalRandom.randomRule.getLastBlock());
-                randomX.randomRule.addBlock(animalRandom.randomRule.getLastBlock());
+                distractorRandom.randomRule.addBlock(animalRandom.randomRule.getLastBlock());
             }
             else
             {
                 BoxesSequence[correctBoxIndex].setCurrentChildIndex(AnimalIndexes[i]);
-                randomX.randomRule.addBlock(AnimalIndexes[i]);
+                distractorRandom.randomRule.addBlock(AnimalIndexes[i]);
             }
 
             CorrectBoxes.Add(correctBoxIndex);
@@ -229,7 +228,7 @@ public class BoxesMainController : MainGameScript
         for (int i = 0; i < Boxes.Length; i++)
         {
             if(!CorrectBoxes.Contains(i))
-                BoxesSequence[i].setCurrentChildIndex(randomX.getRandom(false));
+                BoxesSequence[i].setCurrentChildIndex(distractorRandom.getRandom(false));
         }
 
         // Saved after all children are chosen, since each animal child has its own local offset.
