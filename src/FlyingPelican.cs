@@ -58,9 +58,7 @@ public class FlyingPelican : MainGameScript {
     /// </summary>
     void Update()
     {
-        float currentY = pelican.transform.position.y;
-        Vector3 newPos = new Vector3(Fulger.position.x, currentY);
-        Fulger.position = newPos;
+        Fulger.position = new Vector3(Fulger.position.x, pelican.transform.position.y);
 
     }
 
@@ -103,10 +101,9 @@ public class FlyingPelican : MainGameScript {
             anim.Play("bad_pelican");
             pelican.canMove = false;
             Fulger.gameObject.SetActive(false);
-            ParticleSystemCleaner objfx = Instantiate(thunder, pelican.transform.position, Quaternion.identity);
             // DoReset runs once the thunder particles finish and restores movement, the lightning
             // and collisions.
-            objfx.ParticleSystemDone += DoReset;
+            Instantiate(thunder, pelican.transform.position, Quaternion.identity).ParticleSystemDone += DoReset;
         }
 
     }
