@@ -29,9 +29,9 @@ public class AnimalChooseManager : MainGameScript
 
 	float PutQuestionTime;
 
-	Randomizer SferaRandom;
+	Randomizer AnimalRandom;
 
-	int TempIndex;
+	int askedAnimalIndex;
 
 	SoundManager sManager;
 	SoundClip[] VoiceFXClips;
@@ -49,7 +49,7 @@ public class AnimalChooseManager : MainGameScript
 
 		// Each animal shows a random variant taken from the first animal's variants.
 		Randomizer randomObjects = new Randomizer(Animals[0].children);
-		SferaRandom = new Randomizer(Animals);
+		AnimalRandom = new Randomizer(Animals);
 		foreach (var item in Animals)
 		{
 			item.setCurrentChildIndex(randomObjects.getRandom());
@@ -136,17 +136,17 @@ public class AnimalChooseManager : MainGameScript
 	{
 		AnimalHitBads.Clear();
 
-		TempIndex = SferaRandom.getRandom();
-		Sfera.CurrentChildIndex = Animals[TempIndex].CurrentChildIndex;
+		askedAnimalIndex = AnimalRandom.getRandom();
+		Sfera.CurrentChildIndex = Animals[askedAnimalIndex].CurrentChildIndex;
 
 		// Wait length equals the clip length, so input opens just as the sound ends.
-		PutQuestionTime = VoiceFXClips[(int)Animals[TempIndex].CurrentChildIndex].Length;
+		PutQuestionTime = VoiceFXClips[(int)Animals[askedAnimalIndex].CurrentChildIndex].Length;
 		StartCoroutine(MakeSound());
 	}
 
 	IEnumerator MakeSound()
 	{
-		sManager.Play(VoiceFXClips[(int)Animals[TempIndex].CurrentChildIndex]);
+		sManager.Play(VoiceFXClips[(int)Animals[askedAnimalIndex].CurrentChildIndex]);
 		yield return new WaitForSeconds(PutQuestionTime);
 		CanClick = true;
 	}

@@ -201,14 +201,14 @@ public class CharacterBuilder : MainGameScript
 
 	void MakeSound()
     {
-		int listElem = (int)Elements.CurrentChild.transform.GetChild(askedElementIndex).GetComponentInChildren<ObjectSequence>().CurrentChildIndex;
+		int variantIndex = (int)Elements.CurrentChild.transform.GetChild(askedElementIndex).GetComponentInChildren<ObjectSequence>().CurrentChildIndex;
 
 		Debug.Log(Elements.CurrentChild.transform.GetChild(askedElementIndex).GetComponentInChildren<ObjectSequence>().CurrentChild.name);
 
 		// Skips replay while the clip is still playing so repeated Listen clicks do not overlap.
-		if (!sManager.IsPlaying(ClipsFX[listElem]))
+		if (!sManager.IsPlaying(ClipsFX[variantIndex]))
 		{
-			sManager.Play(ClipsFX[listElem]);
+			sManager.Play(ClipsFX[variantIndex]);
 		}
 	}
 

@@ -93,7 +93,7 @@ public class SidewalkPassScript : MainGameScript
         currentRow++;
         SidewalkStones = Levels[currentLevel].GetComponentsInChildren<DalaNumberManager>();
 
-        List<int> stoneIndexesTmp = new List<int>();
+        List<int> stoneIndexes = new List<int>();
 
         currentStoneNumber++;
 
@@ -104,7 +104,7 @@ public class SidewalkPassScript : MainGameScript
         // gives {0, 2, 1} and 9 gives {9, 8, 7}.
         int[] stoneControlArray = new int[] { stoneControl, stoneControl > 0 ? stoneControl - 1 : stoneControl + 2, stoneControl < 9 ? stoneControl + 1 : stoneControl - 2 };
         
-        stoneIndexesTmp.AddRange(stoneControlArray);
+        stoneIndexes.AddRange(stoneControlArray);
 
         // Only rows whose parity matches the level's parity get a fourth stone, so the row's
         // Stones array must be sized to match (3 or 4).
@@ -114,21 +114,21 @@ public class SidewalkPassScript : MainGameScript
             {
                 errorRandomizer.randomRule.addBlock(index);
             }
-            stoneIndexesTmp.Add(errorRandomizer.getRandom());
+            stoneIndexes.Add(errorRandomizer.getRandom());
         }
-        ArrayUtils.randomizeList(ref stoneIndexesTmp);
-        // stoneIndexesTmp was shuffled, so goodStone is found by value rather than by position.
+        ArrayUtils.randomizeList(ref stoneIndexes);
+        // stoneIndexes was shuffled, so goodStone is found by value rather than by position.
         for (int i = 0; i < SidewalkStones[currentRow].Stones.Length; i++)
         {
             ObjectSequence stone = SidewalkStones[currentRow].Stones[i];
-            stone.setCurrentChildIndex(stoneIndexesTmp[i]);
+            stone.setCurrentChildIndex(stoneIndexes[i]);
             stone.CurrentChild.transform.DOScale(1f, .35f).SetEase(Ease.OutBack);
 
             // A fresh click handler is added each row; the good-answer path destroys these so old
             // rows stop responding.
             SidewalkStones[currentRow].Stones[i].gameObject.AddComponent<SequenceMouseEvent>().MouseEvent +=
                 StoneMouseClickEvent;
-            if (stoneIndexesTmp[i] == stoneControl) goodStone = i;
+            if (stoneIndexes[i] == stoneControl) goodStone = i;
         }
         MakeSound();
         // Clicks reopen only after a short delay, so a tap from the previous row cannot land on
