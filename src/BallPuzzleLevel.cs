@@ -47,7 +47,7 @@ public class BallPuzzleLevel : MonoBehaviour {
     /// <summary>
     /// Every ball tween takes its duration from this calculator, given the start and end points.
     /// </summary>
-    private TimeCalculator FLySpeedCalculator = new TimeCalculator(1.5f, 0.1f);
+    private TimeCalculator FlySpeedCalculator = new TimeCalculator(1.5f, 0.1f);
 
     public ObjectSequence currentFlyingBall;
     public bool canClick = false;
@@ -91,9 +91,9 @@ public class BallPuzzleLevel : MonoBehaviour {
                     if (target.BallCount > 0)
                     {
                         currentFlyingBall = target.RemoveBall();
-                        float timeTojump = FLySpeedCalculator.calcTime(currentFlyingBall.transform.position, new Vector3(currentFlyingBall.transform.position.x, BALLMAXY, 0));
+                        float timeToJump = FlySpeedCalculator.calcTime(currentFlyingBall.transform.position, new Vector3(currentFlyingBall.transform.position.x, BALLMAXY, 0));
                         // Clicks stay disabled until the rise tween completes.
-                        currentFlyingBall.transform.DOMoveY(BALLMAXY, timeTojump).SetEase(Ease.Linear).OnComplete(()=>canClick=true);
+                        currentFlyingBall.transform.DOMoveY(BALLMAXY, timeToJump).SetEase(Ease.Linear).OnComplete(()=>canClick=true);
                         canClick = false;
                         // The lifted ball stays under the level object while it belongs to no
                         // tube.
@@ -121,13 +121,13 @@ public class BallPuzzleLevel : MonoBehaviour {
     IEnumerator doBallMoveAnim(BallPuzzleEprubeta target)
     {
 
-        float timeMoveLat = FLySpeedCalculator.calcTime(currentFlyingBall.transform.position, new Vector3(target.transform.position.x, currentFlyingBall.transform.position.y, 0));
+        float timeMoveLat = FlySpeedCalculator.calcTime(currentFlyingBall.transform.position, new Vector3(target.transform.position.x, currentFlyingBall.transform.position.y, 0));
         currentFlyingBall.transform.DOMoveX(target.transform.position.x, timeMoveLat).SetEase(Ease.Linear);
         yield return new WaitForSeconds(timeMoveLat);
         // AddBall is called only after the sideways move, so the tube holds the ball only once it
         // is above it.
         Vector3 targetPos = target.AddBall(currentFlyingBall);
-        float timeLower = FLySpeedCalculator.calcTime(currentFlyingBall.transform.position, targetPos);
+        float timeLower = FlySpeedCalculator.calcTime(currentFlyingBall.transform.position, targetPos);
         currentFlyingBall.transform.DOMove(targetPos , timeLower).SetEase(Ease.Linear);
         yield return new WaitForSeconds(timeLower);
         currentFlyingBall = null;
@@ -176,7 +176,7 @@ public class BallPuzzleLevel : MonoBehaviour {
     void CreateLevel()
     {
         int numObjects = Eprobete.Length - EmptyEprubete;  
-        int[] shapesByFruct = new int[numObjects];
+        int[] ballKinds = new int[numObjects];
 
         List<BallPuzzleEprubeta> selectedObjects = new List<BallPuzzleEprubeta>() ;
 
@@ -192,7 +192,7 @@ public class BallPuzzleLevel : MonoBehaviour {
         Randomizer objRand = new Randomizer(BallPrefab.children);
         for (int k = 0; k < numObjects; k++)
         {
-            shapesByFruct[k] = objRand.getRandom();
+            ballKinds[k] = objRand.getRandom();
         }
 
         for (int k = 0; k < numObjects; k++)
@@ -206,7 +206,7 @@ public class BallPuzzleLevel : MonoBehaviour {
             while(item.BallCount<4 && i < InitialBallCount)
             {
                 ObjectSequence ball = Instantiate( BallPrefab);
-                ball.setCurrentChildIndex(shapesByFruct[j]);
+                ball.setCurrentChildIndex(ballKinds[j]);
                 ball.transform.position = item.AddBall(ball);
                 i++;
                 //computing next object
